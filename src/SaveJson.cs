@@ -1,0 +1,28 @@
+using LitJson;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public class SaveJson : MonoBehaviour
+{
+    static string storagePath;
+
+    void Awake()
+    {
+        storagePath = Application.dataPath + "/Resources/";
+    }
+
+    public static void Save<T>(T item, string path)
+    {
+        string filePath = storagePath + path + ".json";
+        string json = JsonMapper.ToJson(item);
+        File.WriteAllText(filePath, json, Encoding.UTF8);
+    }
+
+    public static T Load<T>(T item, string path)
+    {
+        TextAsset jsonText1 = Resources.Load(path) as TextAsset;
+        string jsonText2 = jsonText1.ToString();
+        return JsonMapper.ToObject<T>(jsonText2);
+    }
+}
