@@ -20,6 +20,17 @@ public struct colorThemeUnit
     }
 }
 
+[System.Serializable]
+public struct candyThemeUnit
+{
+    public SVGImporter.SVGAsset[] candies;
+}
+
+[System.Serializable]
+public class candyData
+{
+}
+
 public class ProjectController : MonoBehaviour
 {
     #region Controllers

@@ -5,6 +5,7 @@ public struct StageChip{
     public int type;
     public int chipIndex;
     public int ang;
+    public GameObject obj;
 }
 
 public class StageChipInfo : MonoBehaviour

@@ -3,6 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using SVGImporter;
 
+[System.Serializable]
+public class GameObject2
+{
+    public GameObject[] obj;
+}
+
 public class StageEditorController : MonoBehaviour
 {
     public GameObject2[] stageChipBtns;

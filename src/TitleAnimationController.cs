@@ -12,9 +12,9 @@ public class TitleAnimationController : MonoBehaviour
     void Start()
     {
         // First launch always shows basket 0; later launches pick one at random.
-        if (PlayerPrefs.GetInt ("IsFirstPlay", 0) == 0) {
+        if (PlayerPrefs.GetInt ("IsFirstLaunch", 0) == 0) {
             basketIndex = 0;
-            PlayerPrefs.SetInt ("IsFirstPlay", 1);
+            PlayerPrefs.SetInt ("IsFirstLaunch", 1);
             PlayerPrefs.Save ();
         } else {
             basketIndex = Random.Range (0, baskets.Length);
