@@ -205,6 +205,7 @@ public class GameController : MonoBehaviour
     {
         playingUI.SetActive(false);
         gameOverUI.SetActive(true);
+        StartCoroutine(ShowGameOver());
         QuitGame();
     }
     public void GameClear()

@@ -105,6 +105,7 @@ public class ProjectController : MonoBehaviour
         StartCoroutine(GC.MoveFloor("Title"));
         StartCoroutine(UIC.MoveUI("Title"));
         TC.pageIndex = firstStage;
+        TC.pageLabel.text = "Stage " + (firstStage + 1);
         TC.SetArrowColor();
         GC.QuitGame();
         GC.InitGame(firstStage);
