@@ -189,19 +189,24 @@ public static class Scenes
         GC.PC = PC;
         GC.stageGenerator = SG;
         GC.maxSpeed = 3;
-        SG.PC = PC;
-        SG.GC = GC;
-        SG.stageChips = chips;
-        SG.defaultCandy = candy;
-        SG.candyImage = candyThemes;
+        void Generator(StageGenerator generator, GameObject holder, string can, string candies)
+        {
+            generator.PC = PC;
+            generator.GC = GC;
+            generator.stageChips = chips;
+            generator.defaultCandy = candy;
+            generator.candyImage = candyThemes;
+            generator.can = Obj(can, holder);
+            generator.candyHolder = Obj(candies, holder);
+        }
 
         GameObject stageHolder = Obj("StageHolder");
         GC.stageHolder = stageHolder;
-        GC.can = SG.can = Obj("Can", stageHolder);
+        Generator(SG, stageHolder, "Can", "Candies");
+        GC.can = SG.can;
         GC.candyChecker = Obj("CandyChecker", GC.can, 0, -5, tag: "CandyChecker");
         GC.candyChecker.AddComponent<BoxCollider2D>();
         GC.candyChecker.AddComponent<CandyChecker>().GC = GC;
-        SG.candyHolder = Obj("Candies", stageHolder);
         GC.floor = Obj("Floor", null, 0, -7);
         UIC.color2_obj.Add(Renderer(GC.floor, "floor"));
         GameObject destroyer = Obj("CandyDestroyer", null, 0, -12);
@@ -214,14 +219,8 @@ public static class Scenes
             GameObject sampleHolder = Obj("SampleStage", null, 0, -2);
             sampleHolder.transform.localScale = Vector2.one * 0.5f;
             sampleGenerator.isSample = true;
-            sampleGenerator.PC = PC;
-            sampleGenerator.GC = GC;
-            sampleGenerator.stageChips = chips;
-            sampleGenerator.defaultCandy = candy;
-            sampleGenerator.candyImage = candyThemes;
-            sampleGenerator.can = Obj("SampleCan", sampleHolder);
+            Generator(sampleGenerator, sampleHolder, "SampleCan", "SampleCandies");
             sampleGenerator.can.AddComponent<SampleStageController>();
-            sampleGenerator.candyHolder = Obj("SampleCandies", sampleHolder);
         }
 
         GameObject canvas = Obj("Canvas");

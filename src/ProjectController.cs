@@ -125,7 +125,7 @@ public class ProjectController : MonoBehaviour
     }
     public void UnlockStages()
     {
-        unlockedStageNum += 4;
+        unlockedStageNum = Mathf.Min(unlockedStageNum + 4, stageNum);
         playingStagesNum = 4;
     }
     public void SaveScore()

@@ -332,7 +332,6 @@ namespace UnityEngine
                 c.destroyed = true;
                 components.Remove(c);
             }
-            routines.RemoveAll(r => r.owner.gameObject == go);
         }
 
         // Clones the whole hierarchy; references into the original point at the clones.

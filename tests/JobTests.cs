@@ -203,6 +203,12 @@ public class JobTests
     }
 
     [Fact]
+    public void StageSelect_UnlocksNoStagePastTheLast()
+    {
+        Assert.Contains("PageLabel: Stage 3", Labels(Do("load StageSelect", "press Back", "frames 40", "press Right", "frames 20", "press Right", "frames 20", "press Right", "frames 20")));
+    }
+
+    [Fact]
     public void Shop_SellsASwipedToThemeOnceAndAppliesItAtOnce()
     {
         PlayerPrefs.SetInt("Score", 350);
