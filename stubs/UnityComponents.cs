@@ -18,11 +18,10 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
-        // A force over one fixed step of 0.02 s.
+        // A force over one fixed step of 0.02 s on a body of mass 1.
         public void AddForce(Vector2 force)
         {
-            velocity = new Vector2(velocity.x + force.x * 0.02f / mass, velocity.y + force.y * 0.02f / mass);
+            velocity = new Vector2(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
         }
     }
 
