@@ -18,20 +18,14 @@ public static class Host
     public static void Main(string[] args)
     {
         Console.WriteLine(Help);
-        Start(args.Length > 0 ? args[0] : "Main");
+        Scenes.Register();
+        Run("load " + (args.Length > 0 ? args[0] : "Main"));
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             try { Run(line); }
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
         }
-    }
-
-    public static void Start(string scene)
-    {
-        Scenes.Register();
-        Engine.LoadScene(scene);
-        Frames(1);
     }
 
     public static void Run(string line)
