@@ -21,12 +21,11 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
 
+        // A new root keeps the original's local place.
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject clone = Engine.Clone(original as GameObject);
-            clone.name = original.name + "(Clone)";
-            Engine.Wake(clone);
-            return clone as T;
+            Transform t = (original as GameObject).transform;
+            return Instantiate(original, t.localPosition, t.localRotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
