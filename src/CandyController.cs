@@ -37,10 +37,7 @@ public class CandyController : MonoBehaviour
             {
                 door.SetActive(false);
             }
-            for (int i = 0; i < 5; i++)
-            {
-                GC.doorsActive[i] = false;
-            }
+            GC.doorsActive[type] = false;
         }
         else if (other.gameObject.tag == "Jump")
         {
@@ -60,9 +57,6 @@ public class CandyController : MonoBehaviour
         {
             door.SetActive(true);
         }
-        for (int i = 0; i < 5; i++)
-        {
-            GC.doorsActive[i] = true;
-        }
+        GC.doorsActive[type] = true;
     }
 }

@@ -38,7 +38,7 @@ public class PlayerPrefsUtility : MonoBehaviour
     public static void LoadsArrayFloat(float[] arr, string key)
     {
         int arrSize = PlayerPrefs.GetInt(key + "_size", -1);
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < arrSize; i++)
         {
             arr[i] = PlayerPrefs.GetFloat(key + i, -1);
         }
@@ -57,7 +57,7 @@ public class PlayerPrefsUtility : MonoBehaviour
     public static void LoadsArrayString(string[] arr, string key)
     {
         int arrSize = PlayerPrefs.GetInt(key + "_size", -1);
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < arrSize; i++)
         {
             arr[i] = PlayerPrefs.GetString(key + i, "err");
         }

@@ -143,7 +143,7 @@ public class ProjectController : MonoBehaviour
         TC.SetArrowColor();
     }
     [RuntimeInitializeOnLoadMethod]
-    public void OnRuntimeMethodLoad()
+    public static void OnRuntimeMethodLoad()
     {
         switch (Application.platform)
         {

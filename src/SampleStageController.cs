@@ -13,6 +13,6 @@ public class SampleStageController : MonoBehaviour
     {
         transform.rotation = Quaternion.Euler(0, 0, 20 * Mathf.Sin(angle));
         angle += 0.02f;
-        angle %= 360;
+        angle %= 2 * Mathf.PI;
     }
 }

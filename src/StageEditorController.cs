@@ -105,8 +105,8 @@ public class StageEditorController : MonoBehaviour
 
     public void ChangeStarTime(int i)
     {
-        int newTime = int.Parse(starTimeInput[i].text);
-        if (!(i < 1 || starTimes[i - 1] > newTime) || !(i > 1 || starTimes[i + 1] < newTime))
+        int newTime;
+        if (!int.TryParse(starTimeInput[i].text, out newTime) || !(i < 1 || starTimes[i - 1] > newTime) || !(i > 1 || starTimes[i + 1] < newTime))
         {
             starTimeInput[i].text = starTimes[i] + string.Empty;
             return;
@@ -227,7 +227,7 @@ public class StageEditorController : MonoBehaviour
 
         hash *= (starTimes[0] + starTimes[2]) / starTimes[1];
 
-        long _hash = hash * hash * hash;
+        long _hash = (long)hash * hash * hash;
         _hash %= (int)1E9;
         int result = (int)_hash;
         result = Mathf.Abs(result);

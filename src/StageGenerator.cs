@@ -37,6 +37,8 @@ public class StageGenerator : MonoBehaviour
             if (t.gameObject.tag != "CandyChecker")
             {
                 PC.UIC.color1_obj.Remove(t.GetComponent<SVGRenderer>());
+                if (t.GetComponent<SwitchChipParent>() != null)
+                    PC.UIC.color1_obj.Remove(t.GetComponent<SwitchChipParent>().obj.GetComponent<SVGRenderer>());
                 Destroy(t.gameObject);
             }
         }

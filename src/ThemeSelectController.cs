@@ -59,6 +59,8 @@ public class ThemeSelectController : MonoBehaviour
 
         RectTransform rt = candyThemeHolder.GetComponent<RectTransform>();
         rt.localPosition = new Vector2(0, rt.localPosition.y);
+        rt = ColorThemeHolder.GetComponent<RectTransform>();
+        rt.localPosition = new Vector2(0, rt.localPosition.y);
 
         foreach (Transform t in candyThemeHolder.transform)
             Destroy(t.gameObject);

@@ -94,7 +94,7 @@ public class TitleController : MonoBehaviour
         // 色付け
         foreach(GameObject letter in titleLogo.GetComponent<TitleAnimationController>().letters) {
             // Letters join color1_obj so SetTheme recolours the logo; every new logo adds its
-            // letters again.
+            // letters again, and they leave it when the logo drops.
             PC.UIC.color1_obj.Add(letter.GetComponent<SVGRenderer>());
         }
     }

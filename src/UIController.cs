@@ -111,6 +111,10 @@ public class UIController : MonoBehaviour
         } else if (mode == "Game") {
             PC.gameUI.SetActive (true);
             if (PC.TC.titleLogo_obj != null) {
+                // The dropped logo's letters leave color1_obj, since Drop destroys them.
+                foreach (GameObject letter in PC.TC.titleLogo_obj.GetComponent<TitleAnimationController> ().letters) {
+                    color1_obj.Remove (letter.GetComponent<SVGRenderer> ());
+                }
                 // Started on this component so the drop is not tied to the logo's own coroutines.
                 StartCoroutine (PC.TC.titleLogo_obj.GetComponent<TitleAnimationController> ().Drop ());
             }
@@ -164,7 +168,7 @@ public class UIController : MonoBehaviour
                     Game_Down.GetComponent<RectTransform>().localPosition = new Vector2 (0, -moveDis);
                 }
                 if (Game_Up != null) {
-                    Game_Up.GetComponent<RectTransform>().localPosition = new Vector2 (0, -moveDis);
+                    Game_Up.GetComponent<RectTransform>().localPosition = new Vector2 (0, moveDis);
                 }
         } else if (mode == "Game") {
                 if (Title_Down != null) {

@@ -58,6 +58,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float PI = (float)System.Math.PI;
         public const float Deg2Rad = (float)(System.Math.PI / 180);
         public static float Abs(float f) => System.Math.Abs(f);
         public static int Abs(int i) => System.Math.Abs(i);

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +52,9 @@ public class JobTests
 
     string DataFile(string name) => Path.Combine(data, "Resources", name + ".json");
 
+    // The renderers that a colour theme recolours are all still there.
+    static bool RecolouredAllLive() => Engine.objects.Select(go => go.GetComponent<UIController>()).First(c => c != null).color1_obj.All(r => r != null);
+
     static readonly string[] DropAll = { "enter 1 CandyChecker", "enter 2 CandyChecker", "enter 3 CandyChecker" };
     static string[] Then(string[] first, params string[] more) => first.Concat(more).ToArray();
 
@@ -91,6 +95,7 @@ public class JobTests
         Assert.Matches("Letter1 @\\S+ letter_1 \\S+ velocity", show);
         Assert.Contains("Timer: 02", Labels(Do("press CloseHowto", "frames 100")));
         Assert.DoesNotContain("TitleLogo", Do("frames 120", "show"));
+        Assert.True(RecolouredAllLive());
         Assert.DoesNotContain("Howto", Do("press Pause", "press Retry", "frames 40", "show"));
     }
 
@@ -109,9 +114,26 @@ public class JobTests
     {
         PlayerPrefs.SetInt("UnlockedStageNum", 2);
         Do("load Main", "press Play", "frames 40");
+        Assert.True(RecolouredAllLive());
         Assert.Contains("door_1", Do("enter 1 SwitchCol", "show"));
         Assert.DoesNotContain("door_1", Do("enter 3 SwitchCol", "show"));
         Assert.Contains("door_1", Do("exit 3 SwitchCol", "show"));
+    }
+
+    [Fact]
+    public void Candies_OnSwitchesOfTwoTypesOpenAndCloseEachTypesDoors()
+    {
+        StageDataToSave stage = JsonMapper.ToObject<StageDataToSave>(File.ReadAllText(DataFile("StageData_1")));
+        stage.chipIndex[22] = 11;
+        stage.chipIndex[96] = 12;
+        File.WriteAllText(DataFile("StageData_1"), JsonMapper.ToJson(stage));
+        PlayerPrefs.SetInt("UnlockedStageNum", 2);
+        string show = Do("load Main", "press Play", "frames 40", "enter 1 SwitchCol", "enter 3 SwitchCol 2", "show");
+        Assert.DoesNotContain("door_3", show);
+        Assert.DoesNotContain("door_1", show);
+        show = Do("exit 1 SwitchCol", "exit 3 SwitchCol 2", "show");
+        Assert.Contains("door_3", show);
+        Assert.Contains("door_1", show);
     }
 
     [Fact]
@@ -224,6 +246,7 @@ public class JobTests
         Assert.Contains("ShopScore: Score:0", Labels(output));
         Assert.Equal(1, PlayerPrefs.GetInt("Theme", 0));
         Assert.Equal(1, PlayerPrefs.GetInt("CandyTheme", 0));
+        Assert.Contains("ColorThemes @0,-300", Do("press CloseShop", "press Shop", "show"));
     }
 
     [Fact]
