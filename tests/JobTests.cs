@@ -112,23 +112,16 @@ public class JobTests
     [Fact]
     public void Candies_OnASwitchOfTheirTypeHideThatTypesDoorsUntilTheyLeave()
     {
-        PlayerPrefs.SetInt("UnlockedStageNum", 2);
-        Do("load Main", "press Play", "frames 40");
-        Assert.True(RecolouredAllLive());
-        Assert.Contains("door_1", Do("enter 1 SwitchCol", "show"));
-        Assert.DoesNotContain("door_1", Do("enter 3 SwitchCol", "show"));
-        Assert.Contains("door_1", Do("exit 3 SwitchCol", "show"));
-    }
-
-    [Fact]
-    public void Candies_OnSwitchesOfTwoTypesOpenAndCloseEachTypesDoors()
-    {
+        // Stage 2 with a second switch and door, of type 3.
         StageDataToSave stage = JsonMapper.ToObject<StageDataToSave>(File.ReadAllText(DataFile("StageData_1")));
         stage.chipIndex[22] = 11;
         stage.chipIndex[96] = 12;
         File.WriteAllText(DataFile("StageData_1"), JsonMapper.ToJson(stage));
         PlayerPrefs.SetInt("UnlockedStageNum", 2);
-        string show = Do("load Main", "press Play", "frames 40", "enter 1 SwitchCol", "enter 3 SwitchCol 2", "show");
+        Do("load Main", "press Play", "frames 40");
+        Assert.True(RecolouredAllLive());
+        Assert.Contains("door_1", Do("enter 1 SwitchCol 2", "show"));
+        string show = Do("enter 1 SwitchCol", "enter 3 SwitchCol 2", "show");
         Assert.DoesNotContain("door_3", show);
         Assert.DoesNotContain("door_1", show);
         show = Do("exit 1 SwitchCol", "exit 3 SwitchCol 2", "show");
