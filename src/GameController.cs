@@ -193,7 +193,7 @@ public class GameController : MonoBehaviour
         time += Time.deltaTime;
         int min = (int)(time / 60);
         int sec = (int)(Mathf.Floor(time % 60));
-        timeLabel_Playing.text = (min == 0 ? string.Empty : min + ":") + (sec < 10 ? "0" : string.Empty) + sec + string.Empty;
+        timeLabel_Playing.text = (min == 0 ? string.Empty : min + ":") + (sec < 10 ? "0" : string.Empty) + sec;
     }
 
     public void SetTapState(bool b)
@@ -241,7 +241,7 @@ public class GameController : MonoBehaviour
         StartCoroutine(GetStarAnimation());
         PlayerPrefs.SetInt("StarNum_" + PC.stageIndex, starNum);
 
-        timeLabel.text = "Time:" + (int)(time * 100) / 100f + string.Empty;
+        timeLabel.text = "Time:" + (int)(time * 100) / 100f;
 
         if (PC.stageIndex == PC.stageNum) return;
         PC.unlockedStageNum = Mathf.Max(PC.stageIndex + 2, PC.unlockedStageNum);

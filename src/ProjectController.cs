@@ -116,7 +116,7 @@ public class ProjectController : MonoBehaviour
         Application.targetFrameRate = 60;
         candyThemeIndex = PlayerPrefs.GetInt("CandyTheme", 0);
         colorThemeIndex = PlayerPrefs.GetInt("Theme", 0);
-        realTurnMode = PlayerPrefs.GetInt("realTurnMode", 0) == 1 ? true : false;
+        realTurnMode = PlayerPrefs.GetInt("realTurnMode", 0) == 1;
         score = PlayerPrefs.GetInt("Score", 0);
         unlockedStageNum = PlayerPrefs.GetInt("UnlockedStageNum", 1);
         firstStage = unlockedStageNum - 1;

@@ -21,8 +21,7 @@ public class SaveJson : MonoBehaviour
 
     public static T Load<T>(T item, string path)
     {
-        TextAsset jsonText1 = Resources.Load(path) as TextAsset;
-        string jsonText2 = jsonText1.ToString();
-        return JsonMapper.ToObject<T>(jsonText2);
+        TextAsset jsonText = Resources.Load(path) as TextAsset;
+        return JsonMapper.ToObject<T>(jsonText.ToString());
     }
 }

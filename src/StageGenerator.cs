@@ -89,7 +89,7 @@ public class StageGenerator : MonoBehaviour
                 {
                     if (stageData[i, j].chipIndex != 0)
                     {
-                        GameObject obj = Instantiate(stageChips[stageData[i, j].chipIndex], Vector2.zero, Quaternion.identity) as GameObject;
+                        GameObject obj = Instantiate(stageChips[stageData[i, j].chipIndex], Vector2.zero, Quaternion.identity);
                         obj.transform.parent = can.transform;
                         obj.transform.localPosition = new Vector2(-4.5f + j * 0.9f + 0.45f, 3.6f - i * 0.9f + 0.45f);
                         obj.transform.localRotation = Quaternion.Euler(0, 0, stageData[i, j].ang * 90);
@@ -117,7 +117,7 @@ public class StageGenerator : MonoBehaviour
                 }
                 else if (stageData[i, j].type == 1)
                 {
-                    GameObject candy = Instantiate(defaultCandy, Vector2.zero, Quaternion.identity) as GameObject;
+                    GameObject candy = Instantiate(defaultCandy, Vector2.zero, Quaternion.identity);
                     candy.transform.parent = candyHolder.transform;
                     candy.transform.localPosition = new Vector2(-4.5f + j * 0.9f + 0.45f, 3.6f - i * 0.9f + 0.45f);
                     candy.transform.localScale = Vector2.one * 0.95f;

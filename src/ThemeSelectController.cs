@@ -73,12 +73,12 @@ public class ThemeSelectController : MonoBehaviour
 
         for (int i = 0; i < candyThemes.Count; i++)
         {
-            GameObject candy = Instantiate(CandyBtnPrefab, Vector2.zero, Quaternion.identity) as GameObject;
+            GameObject candy = Instantiate(CandyBtnPrefab, Vector2.zero, Quaternion.identity);
             candy.transform.parent = candyThemeHolder.transform;
 
             rt = candy.GetComponent<RectTransform>();
             rt.localPosition = new Vector2(i * 350, -80);
-            rt.localScale = Vector2.one * 1;
+            rt.localScale = Vector2.one;
 
             candy.GetComponent<SVGImage>().vectorGraphics = candyThemes[i].candies[1];
 
@@ -89,7 +89,7 @@ public class ThemeSelectController : MonoBehaviour
 
             themeIconInfo.price.text = string.Empty + candyThemesPrice[i];
 
-            if (boughtCandyTheme[i] == true)
+            if (boughtCandyTheme[i])
                 themeIconInfo.shadow.gameObject.SetActive(false);
 
             generatedCandyThemeBtns.Add(candy);
@@ -97,7 +97,7 @@ public class ThemeSelectController : MonoBehaviour
 
         for (int i = 0; i < colorThemes.Count; i++)
         {
-            GameObject candy = Instantiate(ThemeBtnPrefab, Vector2.zero, Quaternion.identity) as GameObject;
+            GameObject candy = Instantiate(ThemeBtnPrefab, Vector2.zero, Quaternion.identity);
             candy.transform.parent = ColorThemeHolder.transform;
 
             rt = candy.GetComponent<RectTransform>();
@@ -116,7 +116,7 @@ public class ThemeSelectController : MonoBehaviour
 
             themeIconInfo.price.text = string.Empty + colorThemesPrice[i];
 
-            if (boughtColorTheme[i] == true)
+            if (boughtColorTheme[i])
                 themeIconInfo.shadow.gameObject.SetActive(false);
 
             generatedColorThemeBtns.Add(candy);

@@ -87,7 +87,7 @@ public class TitleController : MonoBehaviour
 
     public void GenerateTitleLogo()
     {
-        GameObject titleLogo = Object.Instantiate(this.titleLogo, (Vector2)new Vector2(0, 0), Quaternion.identity);
+        GameObject titleLogo = Object.Instantiate(this.titleLogo, Vector2.zero, Quaternion.identity);
         titleLogo.SetActive(true);
         titleLogo_obj = titleLogo;
 
