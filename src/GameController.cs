@@ -392,9 +392,9 @@ public class GameController : MonoBehaviour
             bias /= 2;
         }
         hash *= (starTimes[0] + starTimes[2]) / starTimes[1];
-        long L = hash * hash * hash;
-        L %= 1000000000;
-        int ret = (int)L;
+        long cube = hash * hash * hash;
+        cube %= 1000000000;
+        int ret = (int)cube;
         ret = Mathf.Abs(ret);
         Debug.Log(ret);
         return ret;
@@ -402,16 +402,16 @@ public class GameController : MonoBehaviour
 
     public IEnumerator MoveStage(int dir, int index)
     {
-        GameObject nextStageHolder = Instantiate(stageHolder, stageHolder.transform.position, Quaternion.identity);
+        GameObject prevStageHolder = Instantiate(stageHolder, stageHolder.transform.position, Quaternion.identity);
         InitGame(index);
         stageHolder.transform.Translate(dir * 5, 0, 0);
         for(int i = 0; i < 20; i++)
         {
-            nextStageHolder.transform.Translate(-dir * 5.0f / 20, 0, 0);
+            prevStageHolder.transform.Translate(-dir * 5.0f / 20, 0, 0);
             stageHolder.transform.Translate(-dir * 5.0f / 20, 0, 0);
             yield return null;
         }
-        Destroy(nextStageHolder);
+        Destroy(prevStageHolder);
         stageMoving = false;
     }
 

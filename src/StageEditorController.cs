@@ -227,9 +227,9 @@ public class StageEditorController : MonoBehaviour
 
         hash *= (starTimes[0] + starTimes[2]) / starTimes[1];
 
-        long _hash = (long)hash * hash * hash;
-        _hash %= (int)1E9;
-        int result = (int)_hash;
+        long cube = (long)hash * hash * hash;
+        cube %= (int)1E9;
+        int result = (int)cube;
         result = Mathf.Abs(result);
 
         Debug.Log(result);

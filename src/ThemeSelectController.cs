@@ -97,14 +97,14 @@ public class ThemeSelectController : MonoBehaviour
 
         for (int i = 0; i < colorThemes.Count; i++)
         {
-            GameObject candy = Instantiate(ThemeBtnPrefab, Vector2.zero, Quaternion.identity);
-            candy.transform.parent = ColorThemeHolder.transform;
+            GameObject theme = Instantiate(ThemeBtnPrefab, Vector2.zero, Quaternion.identity);
+            theme.transform.parent = ColorThemeHolder.transform;
 
-            rt = candy.GetComponent<RectTransform>();
+            rt = theme.GetComponent<RectTransform>();
             rt.localPosition = new Vector2(i * 350, 120);
             rt.localScale = Vector2.one * 0.8f;
 
-            ThemeIconInfo themeIconInfo = candy.GetComponent<ThemeIconInfo>();
+            ThemeIconInfo themeIconInfo = theme.GetComponent<ThemeIconInfo>();
             themeIconInfo.themeIndex = i;
             themeIconInfo.type = 1;
             themeIconInfo.TC = this;
@@ -119,7 +119,7 @@ public class ThemeSelectController : MonoBehaviour
             if (boughtColorTheme[i])
                 themeIconInfo.shadow.gameObject.SetActive(false);
 
-            generatedColorThemeBtns.Add(candy);
+            generatedColorThemeBtns.Add(theme);
         }
     }
 
